@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Traffic car that shuttles between its spawn point and the target, turning round at each end.
+/// </summary>
+public class ButtonClickSound : Singleton<ButtonClickSound> {
+
+
+	[SerializeField]
+	private AudioClip _click;
+
+	public void Play() {
+		// Needs an AudioSource on the same GameObject; PlayOneShot lets quick clicks overlap
+		// instead of cutting each other off.
+		this.GetComponent<AudioSource>().PlayOneShot(_click);
+	}
+}
