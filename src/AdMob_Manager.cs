@@ -90,6 +90,7 @@ public class AdMob_Manager : Singleton<AdMob_Manager> {
     public void DestroyBanner() {
         SA_Singleton<AndroidAdMobController>.instance.DestroyBanner(_banner.id);
         _banner = null;
+        _isBannerReady = false;
         _isShowingBanner = false;
     }
 

@@ -150,6 +150,17 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
+	public void ABannerLoadedAfterADestroyIsNotShownBeforeItLoads()
+	{
+		var ads = Singleton<AdMob_Manager>.Instance;
+		Run("wait 0.1");
+		ads.DestroyBanner();
+		ads.LoadBanner(TextAnchor.UpperCenter, GADBannerSize.SMART_BANNER, false);
+		ads.ShowBanner(false);
+		Assert.Equal(0, Count("banner 2 shown"));
+	}
+
+	[Fact]
 	public void EmptyUnitIdLeavesTheBannerUnready()
 	{
 		var ads = Singleton<AdMob_Manager>.Instance;
