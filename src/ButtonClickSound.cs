@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Traffic car that shuttles between its spawn point and the target, turning round at each end.
+/// Plays the click of the menu and HUD buttons.
 /// </summary>
 public class ButtonClickSound : Singleton<ButtonClickSound> {
 

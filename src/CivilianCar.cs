@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// Traffic car that shuttles between its spawn point and the target, turning round at each end.
+/// </summary>
 public class CivilianCar : MonoBehaviour {
 
 	[SerializeField]

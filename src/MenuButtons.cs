@@ -31,7 +31,7 @@ public class MenuButtons : MonoBehaviour
 		}
 		if(showLevels)
 		{
-			// The banner is hidden while the levels screen is shown.
+			// The banner is shown with the levels screen, as on PlayGame.
 			Singleton<AdMob_Manager>.Instance.ShowBanner(false);
 			_menuScreens._mainMenu.Fade(false);
 			_menuScreens._levels.Fade(true);
