@@ -45,7 +45,7 @@ public class AiBike : MonoBehaviour {
 
 
     public bool _reversing;
-    private float _reversTimer;
+    private float _reverseTimer;
     private float _rotationStuckTimer;
 
 
@@ -112,14 +112,14 @@ public class AiBike : MonoBehaviour {
 
             // Inside FixedUpdate, Time.deltaTime returns the fixed step, so a reverse lasts about
             // one second of physics time.
-            _reversTimer += Time.deltaTime;
+            _reverseTimer += Time.deltaTime;
 
             _bikeControl.BikeAccelForward(0f);
             _bikeControl.BikeAccelBack(-1f);
 
-            if (_reversTimer >= 1f) {
+            if (_reverseTimer >= 1f) {
                 _reversing = false;
-                _reversTimer = 0f;
+                _reverseTimer = 0f;
                 _stuckTimer = 0f;
             }
 

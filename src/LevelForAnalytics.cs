@@ -7,12 +7,12 @@ using UnityEngine;
 public struct LevelForAnalytics {
 
 	public int Number;
-	private int _count;
+	private int _loseCount;
 	private int _restartCount;
 	private string _loseCountSaveName, _restartCountSaveName;
 
 	public LevelForAnalytics(int number) {
-		_count = 0;
+		_loseCount = 0;
 		_restartCount = 0;
 		Number = number;
 		// Keys begin with the level number, giving each level its own saved counts.
@@ -24,16 +24,16 @@ public struct LevelForAnalytics {
 	/// Without this, counting starts from zero and overwrites whatever was saved.
 	/// </summary>
 	public void Load() {
-		_count = PlayerPrefs.GetInt(_loseCountSaveName, 0);
+		_loseCount = PlayerPrefs.GetInt(_loseCountSaveName, 0);
 		_restartCount = PlayerPrefs.GetInt(_restartCountSaveName, 0);
 	}
 
 	public void SetGameOverCount() {
-		_count++;
+		_loseCount++;
 		// Saved before logging, so the stored count always matches the number sent to analytics.
-		PlayerPrefs.SetInt(_loseCountSaveName, _count);
-		GameTools.Log("Level " + Number + ", Lost " + _count + " Times");
-		GoogleAnalytics.Instance.LogScreen("Level " + Number + ", Lost " + _count + " Times");
+		PlayerPrefs.SetInt(_loseCountSaveName, _loseCount);
+		GameTools.Log("Level " + Number + ", Lost " + _loseCount + " Times");
+		GoogleAnalytics.Instance.LogScreen("Level " + Number + ", Lost " + _loseCount + " Times");
 	}
 
 	public void SetRestartCount() {
