@@ -106,7 +106,7 @@ public class AiBike : MonoBehaviour {
     void FixedUpdate() {
 
         // Steering is updated every physics step, even while reversing.
-        GetPath(new RaycastHit());
+        GetPath();
 
         if (_reversing) {
 
@@ -134,7 +134,8 @@ public class AiBike : MonoBehaviour {
         _bikeControl.bikeSetting.bikePower = value;
     }
 
-    void GetPath(RaycastHit hit) {
+    void GetPath() {
+        RaycastHit hit;
         _left = false;
         _right = false;
         _front = false;
