@@ -4,9 +4,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test for each job that the game sets out to do, played as a player would.
+/// One test for each thing that the game sets out to do, played as a player would.
 /// </summary>
-public class JobTests : GameTest
+public class PlayTests : GameTest
 {
 	[Fact]
 	public void LoadingScreenLoadsTheGarageAfterThreeSecondsAndHides()
